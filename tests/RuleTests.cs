@@ -1,0 +1,52 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the jobs rest on.</summary>
+public class RuleTests : PlayTest {
+
+	[Theory]
+	[InlineData(1, 10, "10 hits")]
+	[InlineData(2, 3, "3 hits")]
+	[InlineData(3, 1, "one hit")]
+	public void EachDifficultyGivesItsHits (int difficulty, int hits, string text)
+	{
+		Assert.EndsWith("health " + hits + "/" + hits, StartLevel(difficulty));
+		Assert.Contains(text, UI.diffText.text);
+	}
+
+	[Fact]
+	public void WinUnlocksTheNextLevelOnlyFromAnUnlockedOne ()
+	{
+		UI.CurrentSelectedLevel = 5;
+		StartLevel(1);
+		Play("enter parkingPlane");
+		Assert.Equal(0, PlayerPrefs.GetInt("_level_1_6"));
+		PlayerPrefs.SetInt("_level_1_5", 1);
+		Play("UIManager OnLevelRestartClicked", "enter parkingPlane");
+		Assert.Equal(1, PlayerPrefs.GetInt("_level_1_6"));
+	}
+
+	[Theory]
+	[InlineData(5, false, 5)]
+	[InlineData(5, true, 6)]
+	[InlineData(20, true, 0)]
+	public void PlayNextGoesOnOnlyToAnUnlockedLevelAndPast20AtRandom (int level, bool nextUnlocked, int expected)
+	{
+		UI.CurrentSelectedLevel = level;
+		if (nextUnlocked)
+		{
+			PlayerPrefs.SetInt("_level_1_" + (level + 1), 1);
+		}
+		StartLevel(1);
+		string status = Play("enter parkingPlane", "UIManager OnLevelClearPlayNextClicked");
+		Assert.Contains("Level # " + UI.CurrentSelectedLevel + " |", status);
+		if (expected == 0)
+		{
+			Assert.InRange(UI.CurrentSelectedLevel, 1, 20);
+		}
+		else
+		{
+			Assert.Equal(expected, UI.CurrentSelectedLevel);
+		}
+	}
+}
