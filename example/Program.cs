@@ -150,7 +150,9 @@ public static class Program {
 		manager.diffText = Obj("diffText", manager.difficultyMenu).AddComponent<Text>();
 		manager.playButton = Button("playButton", manager.mainMenu);
 		Set(manager.vehiclSelectionMenu.AddComponent<UserHeroSelection>(), "unlockButton", Obj("unlockButton", manager.vehiclSelectionMenu, false));
-		Set(manager, "levelPrefab", Button("level", Obj("prefabs", null, false)).gameObject);
+		GameObject level = Button("level", Obj("prefabs", null, false)).gameObject;
+		level.AddComponent<LevelButton>();
+		Set(manager, "levelPrefab", level);
 		Set(manager, "levelsParent", Obj("levelsParent", manager.levelsMenu).transform);
 		Set(manager, "numberOfLevels", 20);
 		// The editor's "Init Levels" context menu, run once while the scene was made.

@@ -196,15 +196,24 @@ public class JobTests : PlayTest {
 	}
 
 	[Fact]
+	public void LevelButtonsPlayOpenLevelsAndOfferTheVideoForLockedOnes ()
+	{
+		Play("UIManager OnMainMenuPlayNextClicked", "UIManager OnDifficultySelectionNextClicked");
+		Assert.StartsWith("UI_Scene | levelsMenu levelUnlockPanel |", Play("3 OnLevelButtonClicked"));
+		Assert.StartsWith("UI_Scene | levelsMenu |", Play("UIManager OnLevelUnlockBackButton"));
+		Assert.Contains("| level 3, difficulty 1, cash 0, hero 0 | Level # 3 |", Play("3 OnLevelButtonClicked", "UIManager OnLevelUnlockVideoButton"));
+		Play("UIManager OnMainMenuClicked", "UIManager OnMainMenuPlayNextClicked", "UIManager OnDifficultySelectionNextClicked");
+		Assert.Contains("| level 1, difficulty 1, cash 0, hero 0 | Level # 1 |", Play("1 OnLevelButtonClicked"));
+	}
+
+	[Fact]
 	public void ProgressIsKeptAcrossARestart ()
 	{
 		Play("UIManager OnMainMenuEarnCashClicked", "show vehiclSelectionMenu", "vehiclSelectionMenu OnNextHeroClicked", "hide vehiclSelectionMenu");
-		PlayerPrefs.SetInt("_level_3_1", 1);
-		StartLevel(3);
-		string status = Play("enter parkingPlane", "UIManager OnLevelClearPlayNextClicked", "UIManager OnMainMenuClicked");
-		Assert.Contains("level 2, difficulty 3, cash 100, hero 1", status);
+		Play("UIManager OnMainMenuPlayNextClicked", "UIManager OnDifficultySelectionD3", "UIManager OnDifficultySelectionNextClicked", "1 OnLevelButtonClicked");
+		Assert.Contains("Level # 2 |", Play("enter parkingPlane", "UIManager OnLevelClearPlayNextClicked"));
 		Program.Start();
 		Assert.Equal("UI_Scene | mainMenu | level 2, difficulty 3, cash 100, hero 1", Program.Status());
-		Assert.Equal(1, PlayerPrefs.GetInt("_level_3_2"));
+		Assert.Contains("Level # 2 |", Play("UIManager OnMainMenuPlayNextClicked", "UIManager OnDifficultySelectionNextClicked", "2 OnLevelButtonClicked"));
 	}
 }
