@@ -123,11 +123,10 @@ public class GamePlayController : MonoBehaviour {
 
     string minutesToSeconds(float t)
     {
-        // For example, t = 75.4 gives "01:15". Minutes get a fixed leading "0", so 10 minutes or
-        // more shows as "010:…".
+        // For example, t = 75.4 gives "01:15" and t = 754 gives "12:34".
         int mins = (int)t / 60;
         int secs = (int)t % 60;
-        string timerr = "0" + mins + ":" + secs.ToString("00");
+        string timerr = mins.ToString("00") + ":" + secs.ToString("00");
         return timerr;
     }
 

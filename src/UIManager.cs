@@ -460,9 +460,8 @@ public class UIManager : MonoBehaviour {
 		//show ad then resume gameplay.
 		AdsManager.SharedInstance.OnRewardedVideoCompleted = (reward) =>
 		{
-	        // The car is looked up by the name "car{level}". GamePlayController picks a random car
-	        // above level 9, so the two names may differ.
-	        CarHit _carHit = GameObject.Find("car" + CurrentSelectedLevel).GetComponent<CarHit>();
+	        // The car that GamePlayController placed for the level, which the camera follows.
+	        CarHit _carHit = GamePlayController.SharedInstance.rccCamera.GetComponent<RCCCarCamera>().playerCar.GetComponent<CarHit>();
 	        _carHit.restartLevel();
 		};
 		AdsManager.SharedInstance.ShowRewardedVideoAds();

@@ -49,4 +49,24 @@ public class RuleTests : PlayTest {
 			Assert.Equal(expected, UI.CurrentSelectedLevel);
 		}
 	}
+
+	[Fact]
+	public void ReviveAboveLevel9RevivesTheCarInPlay ()
+	{
+		Play("UIManager OnMainMenuPlayNextClicked", "UIManager OnDifficultySelectionD2", "UIManager OnDifficultySelectionNextClicked");
+		Assert.Contains("Level # 12 |", Play("12 OnLevelButtonClicked", "UIManager OnLevelUnlockVideoButton"));
+		Transform car = Game.rccCamera.GetComponent<RCCCarCamera>().playerCar;
+		Assert.Contains(car.gameObject.name, new[] { "car2", "car3", "car4", "car5", "car6", "car7", "car8", "car9" });
+		Assert.Equal(Game._levels[11].transform.GetChild(0).position, car.position);
+		Assert.Contains("| gameOverMenu |", Play("crash", "crash", "crash"));
+		Assert.Equal("Game_Play |  | level 12, difficulty 2, cash 0, hero 0 | Level # 12 | 00:29 | health 1/1", Play("UIManager OnHealthOutResumeButton"));
+	}
+
+	[Fact]
+	public void TimeOfTenMinutesOrMoreShowsAsMinutesAndSeconds ()
+	{
+		StartLevel(1);
+		Game.currentTime = 755.5f;
+		Assert.Contains("| 12:34 |", Play("wait 1"));
+	}
 }
