@@ -33,8 +33,6 @@ namespace UnityEngine {
 
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 
-		public static implicit operator bool (Object o) { return o != null; }
-
 		public override bool Equals (object other) { return this == other as Object; }
 
 		public override int GetHashCode () { return base.GetHashCode(); }
@@ -446,9 +444,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public struct Vector2 {
-		public float x, y;
-	}
+	public struct Vector2 {}
 
 	public struct Vector3 {
 		public float x, y, z;
@@ -464,9 +460,7 @@ namespace UnityEngine {
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 	}
 
-	public struct Quaternion {
-		public float x, y, z, w;
-	}
+	public struct Quaternion {}
 
 	public struct Color {
 		public float r, g, b, a;

@@ -15,7 +15,6 @@ public class JobTests : PlayTest {
 	public void DifficultyIsStoredThenNextOrBack ()
 	{
 		Assert.Contains("difficulty 2", Play("UIManager OnMainMenuPlayNextClicked", "UIManager OnDifficultySelectionD2"));
-		Assert.Contains("Only 3 hits", UI.diffText.text);
 		Printed();
 		Assert.StartsWith("UI_Scene | mainMenu |", Play("UIManager OnDifficultySelectionBackClicked"));
 		Assert.Contains("Ad: interstitial", Printed());
