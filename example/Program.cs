@@ -48,7 +48,8 @@ public static class Program {
 		{
 			return "Cannot read: " + line;
 		}
-		if (words[0] == "wait")
+		string verb = words[0];
+		if (verb == "wait")
 		{
 			if (words.Length != 2 || !int.TryParse(words[1], out number))
 			{
@@ -62,9 +63,9 @@ public static class Program {
 		}
 		GamePlayController play = GamePlayController.SharedInstance;
 		GameObject car = play == null ? null : play.rccCamera.GetComponent<RCCCarCamera>().playerCar.gameObject;
-		string verb = words[0];
 		bool driving = verb == "enter" || verb == "exit", toggle = verb == "show" || verb == "hide";
-		if (verb == "crash" ? words.Length != 1 : words.Length != 2 && (driving || toggle) || words.Length == 1)
+		// "crash" stands alone; show, hide, enter and exit take a name; a button press takes a method.
+		if (verb == "crash" ? words.Length != 1 : driving || toggle ? words.Length != 2 : words.Length < 2)
 		{
 			return "Cannot read: " + line;
 		}
