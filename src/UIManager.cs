@@ -129,7 +129,8 @@ public class UIManager : MonoBehaviour {
 	void Awake ()
 	{
 	    // The first instance survives scene loads. Any later copy is destroyed at once, so
-	    // SharedInstance always points at the original.
+	    // SharedInstance always points at the original. A copy wakes each time UI_Scene loads again,
+	    // so the loading panel the original showed for that load is hidden here.
 	    if (_instance == null)
 	    {
 	        _instance = this;
@@ -137,6 +138,7 @@ public class UIManager : MonoBehaviour {
         }
 	    else
 	    {
+	        _instance.HideLoadingPanel();
 	        DestroyImmediate(this.gameObject);
 	    }
 	}

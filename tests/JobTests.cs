@@ -166,7 +166,7 @@ public class JobTests : PlayTest {
 		Assert.False(Shown("controllerCanvas"));
 		Assert.Contains("| 00:39 |", Play("UIManager OnLevelRestartClicked"));
 		Assert.NotSame(before, Game);
-		Assert.StartsWith("UI_Scene | mainMenu", Play("UIManager OnPauseGameClicked", "UIManager OnMainMenuClicked"));
+		Assert.StartsWith("UI_Scene | mainMenu |", Play("UIManager OnPauseGameClicked", "UIManager OnMainMenuClicked"));
 		Assert.Equal(1, Time.timeScale);
 	}
 
