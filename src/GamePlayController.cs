@@ -29,7 +29,7 @@ public class GamePlayController : MonoBehaviour {
     public bool timeOut;
     
 
-    GameObject curCar,c;
+    GameObject curCar,curPickable;
 
     int currentCamera;
 
@@ -141,8 +141,8 @@ public class GamePlayController : MonoBehaviour {
 
     public void nextPickable ()
     {
-        c.GetComponent<Renderer>().material = green;
-        c.tag = "green";
+        curPickable.GetComponent<Renderer>().material = green;
+        curPickable.tag = "green";
         // The current checkpoint turns green. The next one spawns yellow until the last checkpoint
         // index, noOfPickables-1, is reached.
         if (curPick < noOfPickables-1)
@@ -150,9 +150,9 @@ public class GamePlayController : MonoBehaviour {
             curPick++;
             // Checkpoint index curPick maps to child curPick+2, skipping the spawn and parking
             // markers.
-            c = Instantiate(cube, _levels[curLevel - 1].transform.GetChild(curPick + 2).gameObject.transform.position, _levels[curLevel - 1].transform.GetChild(curPick + 2).gameObject.transform.rotation);
-            c.GetComponent<Renderer>().material = yellow;
-            c.tag = "yellow";
+            curPickable = Instantiate(cube, _levels[curLevel - 1].transform.GetChild(curPick + 2).gameObject.transform.position, _levels[curLevel - 1].transform.GetChild(curPick + 2).gameObject.transform.rotation);
+            curPickable.GetComponent<Renderer>().material = yellow;
+            curPickable.tag = "yellow";
         }
     }
 
@@ -213,12 +213,12 @@ public class GamePlayController : MonoBehaviour {
 		// The first two checkpoints are placed up front: child 2 green and active, child 3 yellow.
 		// curPick starts at 1 to match.
 		curPick = 1;
-        c = Instantiate(cube, _levels[cLevel].transform.GetChild(2).gameObject.transform.position, _levels[cLevel].transform.GetChild(2).gameObject.transform.rotation);
-        c.GetComponent<Renderer>().material = green;
-        c.tag = "green";
-        c = Instantiate(cube, _levels[cLevel].transform.GetChild(3).gameObject.transform.position, _levels[cLevel].transform.GetChild(3).gameObject.transform.rotation);
-        c.GetComponent<Renderer>().material = yellow;
-        c.tag = "yellow";
+        curPickable = Instantiate(cube, _levels[cLevel].transform.GetChild(2).gameObject.transform.position, _levels[cLevel].transform.GetChild(2).gameObject.transform.rotation);
+        curPickable.GetComponent<Renderer>().material = green;
+        curPickable.tag = "green";
+        curPickable = Instantiate(cube, _levels[cLevel].transform.GetChild(3).gameObject.transform.position, _levels[cLevel].transform.GetChild(3).gameObject.transform.rotation);
+        curPickable.GetComponent<Renderer>().material = yellow;
+        curPickable.tag = "yellow";
 	}
 
 	public void gameWin()
