@@ -112,7 +112,7 @@ public class GamePlayController : MonoBehaviour {
             if (currentTime > 1)
             {
                 currentTime -= Time.deltaTime;
-                timeText.text = minutesToSeconds(currentTime);
+                timeText.text = formatTime(currentTime);
             }
             else
             {
@@ -121,13 +121,12 @@ public class GamePlayController : MonoBehaviour {
         }
     }
 
-    string minutesToSeconds(float t)
+    string formatTime(float t)
     {
         // For example, t = 75.4 gives "01:15" and t = 754 gives "12:34".
         int mins = (int)t / 60;
         int secs = (int)t % 60;
-        string timerr = mins.ToString("00") + ":" + secs.ToString("00");
-        return timerr;
+        return mins.ToString("00") + ":" + secs.ToString("00");
     }
 
     void outOfTime()
