@@ -107,8 +107,8 @@ public class GamePlayController : MonoBehaviour {
 	void Update () {
         if (!timeOut)
         {
-            // The countdown stops once it falls to 1 second or less, so the display never shows
-            // 00:00.
+            // The countdown stops once it falls to 1 second or less. The frame that crosses that
+            // line can still show 00:00.
             if (currentTime > 1)
             {
                 currentTime -= Time.deltaTime;
