@@ -394,8 +394,8 @@ public class UIManager : MonoBehaviour {
 		int nextCurrentLevel = CurrentSelectedLevel + 1;
 	    // The key has the form _level_{difficulty}_{level}. For example, difficulty 2 and next
 	    // level 5 give "_level_2_5". A value of 1 means unlocked.
-	    int level = PlayerPrefs.GetInt("_level_"+CurrentDifficultyLevel+"_" + nextCurrentLevel, 0);
-		if (level == 1)
+	    int nextLevelUnlocked = PlayerPrefs.GetInt("_level_"+CurrentDifficultyLevel+"_" + nextCurrentLevel, 0);
+		if (nextLevelUnlocked == 1)
 		{
 			// Past level 20, a random level from 1 to 20 is picked, since the upper bound of
 			// Random.Range is exclusive. If the next level is still locked, the same level
