@@ -65,7 +65,7 @@ public class UserHeroSelection : MonoBehaviour
 			selectedHero = userHeroes.Length - 1;
 		}
 		ShowSelectedHero();
-		Debug.Log("OnNextHeroClicked: check if hero is locked/unlocked and show/hide unockButton and update selected character");
+		Debug.Log("OnPreviousHeroClicked: check if hero is locked/unlocked and show/hide unockButton and update selected character");
 		UIManager.SharedInstance.CurrentSelectedHero = selectedHero;
 	}
 
